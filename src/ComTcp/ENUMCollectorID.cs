@@ -1,0 +1,11 @@
+namespace IxraLin.ComTcp
+{
+    /// <summary>
+    /// Collector types; EnumCollectorInfo.SType takes one.
+    /// </summary>
+    public enum ENUMCollectorID
+    {
+        QBH_DLY,
+        TECAN,
+    };
+}
