@@ -39,7 +39,7 @@ namespace IxraLin.Stubs
         /// Sign at offset 3, the number right-aligned with three decimals in bytes 4 to 13, CR LF;
         /// a number longer than ten characters is sent as it comes out.
         /// </summary>
-        public byte[] Reply()
+        private byte[] Reply()
         {
             string number = Math.Abs( MLoad ).ToString( "F3", CultureInfo.InvariantCulture );
             return Encoding.ASCII.GetBytes( "   " + ( MLoad < 0 ? "-" : "+" ) + number.PadLeft( 10 ) + "\r\n" );
