@@ -36,8 +36,7 @@ namespace IxraLin
             ComWeightPrecisa com = new ComWeightPrecisa( conf );
             com.Start();
             com.ThreadStatus( ENUMThreadStatus.Version );
-            // The check ends by setting the thread back to Free, so it is given its time before
-            // reading is asked for.
+            // The check is given its time, so that its version can be printed.
             Thread.Sleep( 3000 );
             Console.WriteLine( conf.MVersion == null ? "no balance answered" : "version: " + conf.MVersion );
 

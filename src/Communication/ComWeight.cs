@@ -47,7 +47,7 @@ namespace IxraLin.Communication
                         break;
                     case EnumState.Version:
                         // Version detection connects only for one read, then closes and falls back
-                        // to Free.
+                        // to Free, unless another state was asked for meanwhile.
                         if ( m_comtcp.Connect() )
                         {
                             String version = null;
@@ -55,10 +55,10 @@ namespace IxraLin.Communication
                             m_scInfo.MVersion = version;
                             m_comtcp.Close();
                         }
-                        m_state = EnumState.Free;
+                        Interlocked.CompareExchange( ref m_state, EnumState.Free, EnumState.Version );
                         break;
                     case EnumState.First:
-                        m_state = EnumState.ReadWrite;
+                        Interlocked.CompareExchange( ref m_state, EnumState.ReadWrite, EnumState.First );
                         break;
                     case EnumState.ReadWrite:
                         // Starting from the last weight means a failed parse keeps the previous

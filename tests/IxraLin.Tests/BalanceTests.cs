@@ -103,6 +103,23 @@ namespace IxraLin.Tests
         }
 
         /// <summary>
+        /// The listener takes the connection and never answers, so Abort comes while the check reads.
+        /// </summary>
+        [Fact]
+        public void Abort_DuringTheVersionCheck_EndsOver()
+        {
+            TcpListener listener = new TcpListener( IPAddress.Loopback, 0 );
+            listener.Start();
+            ComWeightPrecisa com = StartTcp( ( (IPEndPoint)listener.LocalEndpoint ).Port );
+            com.ThreadStatus( ENUMThreadStatus.Version );
+            using ( TcpClient client = listener.AcceptTcpClient() )
+            {
+                AbortEndsOver( com );
+            }
+            listener.Stop();
+        }
+
+        /// <summary>
         /// socat gives the program a pseudo-terminal joined to the stand-in's TCP port. Reading alone:
         /// a pty takes 7 data bits and even parity at its first opening only (see the README).
         /// </summary>
