@@ -12,9 +12,9 @@ namespace IxraLin.Share
         public static string[] NameList = new string[Count] { "MPa" };
         public static string PT { get { return NameList[0]; } }
 
-        public static void Init(bool flag)
+        public static void Init(bool useBar)
         {
-            if ( flag )
+            if ( useBar )
             {
                 NameList[0] = "bar";
             }
