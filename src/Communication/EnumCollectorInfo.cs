@@ -15,7 +15,7 @@ namespace IxraLin.Communication
         /// Setting the collector type also sets how many trays the other methods loop over: 6 for
         /// TECAN, 2 otherwise.
         /// </summary>
-        public static IxraLin.ComTcp.ENUMCollectorID SType
+        public static ENUMCollectorID SType
         {
             get
             {
@@ -46,7 +46,7 @@ namespace IxraLin.Communication
         public static int CountR { get { return s_CountR; } }
         public static List<string> NameList { get { return s_NameList; } }
 
-        public static IxraLin.Tecan.TecanInfo MTecanInfo { get; set; } = new TecanInfo();
+        public static TecanInfo MTecanInfo { get; set; } = new TecanInfo();
 
         /// <summary>
         /// 初始化
